@@ -1,0 +1,14 @@
+using DefaultNamespace;
+using UnityEngine.Serialization;
+
+/// <summary>
+/// Names are used as they stand, with their existing spelling; none is the default value.
+/// </summary>
+public enum DialogActions
+{
+    none,
+    AddFailurePoints,
+    AddSuccessPoints,
+    ResetSuccesPoints,
+    CheckGetMask,
+}
