@@ -82,9 +82,8 @@ public class GameTests
         Assert.DoesNotContain(MaskEnum.Virtue, Game.MaskInventory);
         Run("option 3");
         Assert.Equal(0, Game.SuccessTracker);
-        Run("option 1");
-        Run("option 1");
-        Run("option 1");
+        Run("option 1", 2);
+        Assert.Equal("You have earned my trust.", Program.Line.text);
         Assert.False(Program.Buttons[1].gameObject.activeSelf);
         Run("option 1");
         Assert.Contains(MaskEnum.Virtue, Game.MaskInventory);
