@@ -28,6 +28,20 @@ public static class Program
     public static AudioSetter Audio;
     public static Slider[] Sliders;
 
+    /// <summary>The clicks a line can make, on whichever scene is loaded.</summary>
+    private static readonly Dictionary<string, Action<float>> Clicks = new()
+    {
+        ["option"] = n => Click(Buttons.ElementAtOrDefault((int)n - 1)),
+        ["blank"] = _ => Overlay.SelectBlankMask(),
+        ["virtue"] = _ => Overlay.SelectVirtueMask(),
+        ["jester"] = _ => Overlay.SelectJesterMask(),
+        ["corporate"] = _ => Overlay.SelectCorperateMask(),
+        ["master"] = v => Audio.OnMasterVolumeChanged(Sliders[0].value = v),
+        ["music"] = v => Audio.OnMusicVolumeChanged(Sliders[1].value = v),
+        ["sfx"] = v => Audio.OnSfxVolumeChanged(Sliders[2].value = v),
+        ["save"] = _ => Audio.SaveSettings(),
+    };
+
     public static void Main()
     {
         CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
@@ -80,7 +94,7 @@ public static class Program
         Overlay = new GameObject().AddComponent<OverlayUI>().Set("_hpIndicators", HealthIndicators).Set("_maskIndicators", MaskIcons)
             .Set("_selectedIndicators", SelectedIndicators).Set("_masks", Masks);
         new GameObject().AddComponent<InitAudioMixer>().Set("_audioMixer", Mixer);
-        Sliders = new[] { new GameObject().AddComponent<Slider>(), new GameObject().AddComponent<Slider>(), new GameObject().AddComponent<Slider>() };
+        Sliders = Enumerable.Range(0, 3).Select(_ => new GameObject().AddComponent<Slider>()).ToArray();
         Audio = new GameObject().AddComponent<AudioSetter>().Set("_masterSlider", Sliders[0]).Set("_musicSlider", Sliders[1]).Set("_sfxSlider", Sliders[2]);
     }
 
@@ -91,21 +105,9 @@ public static class Program
         Keyboard.current.Hold(words);
         SceneManager.RunFrame(0.1f, () =>
         {
-            var clicks = new Dictionary<string, Action<float>>
-            {
-                ["option"] = n => Click(Buttons.ElementAtOrDefault((int)n - 1)),
-                ["blank"] = _ => Overlay.SelectBlankMask(),
-                ["virtue"] = _ => Overlay.SelectVirtueMask(),
-                ["jester"] = _ => Overlay.SelectJesterMask(),
-                ["corporate"] = _ => Overlay.SelectCorperateMask(),
-                ["master"] = v => Audio.OnMasterVolumeChanged(Sliders[0].value = v),
-                ["music"] = v => Audio.OnMusicVolumeChanged(Sliders[1].value = v),
-                ["sfx"] = v => Audio.OnSfxVolumeChanged(Sliders[2].value = v),
-                ["save"] = _ => Audio.SaveSettings(),
-            };
             for (int i = 0; i < words.Length; i++)
             {
-                if (clicks.TryGetValue(words[i], out var click))
+                if (Clicks.TryGetValue(words[i], out var click))
                 {
                     click(i + 1 < words.Length && float.TryParse(words[i + 1], out var value) ? value : 0);
                 }
