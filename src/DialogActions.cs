@@ -1,6 +1,3 @@
-using DefaultNamespace;
-using UnityEngine.Serialization;
-
 /// <summary>
 /// Names are used as they stand, with their existing spelling; none is the default value.
 /// </summary>

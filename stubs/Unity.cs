@@ -204,8 +204,6 @@ namespace UnityEngine.InputSystem
     }
 }
 
-namespace UnityEngine.Serialization { }
-
 namespace TMPro
 {
     public class TMP_Text : UnityEngine.Component { public string text; }
