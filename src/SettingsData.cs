@@ -26,7 +26,7 @@ public class SettingsData
     public SettingsData(float masterVolume=0.5f, float musicVolume=0.5f, float sfxVolume=0.5f)
     {
         MasterVolume = masterVolume;
-        _musicVolume = musicVolume;
+        MusicVolume = musicVolume;
         SfxVolume = sfxVolume;
     }
     
